@@ -1,0 +1,11 @@
+namespace AppodealAds.Unity.Common
+{
+    /// <summary>
+    /// Receives storage and coarse-location permission results as integer codes.
+    /// </summary>
+    public interface IPermissionGrantedListener
+    {
+        void writeExternalStorageResponse(int result);
+        void accessCoarseLocationResponse(int result);
+    }
+}
