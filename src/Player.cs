@@ -42,7 +42,7 @@ public class Player : MonoBehaviour
     /// Index of the top stacked piece, where -1 means the stack is empty. Six catches take it from
     /// -1 to 5.
     /// </summary>
-    int foodCount = -1;
+    int topFoodIndex = -1;
     int tryCount;
     const string appKey = "YOUR_APPODEAL_APP_KEY";
 
@@ -72,9 +72,9 @@ public class Player : MonoBehaviour
     void Update()
     {
         playerSource.volume = MenuUI.soundVolume;
-        // Fires on the frame the sixth piece lands. levelUp sets foodCount back to -1, so this
+        // Fires on the frame the sixth piece lands. levelUp sets topFoodIndex back to -1, so this
         // runs once per stack.
-        if(foodCount >=5)
+        if(topFoodIndex >=5)
         {
             levelUp();
             // Sent after levelUp, so the event name carries the new level.
@@ -104,9 +104,9 @@ public class Player : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D other)
     {
-        // ObjSpawn.lose blocks catches after a loss and during the level-up pause. foodCount < 5
+        // ObjSpawn.lose blocks catches after a loss and during the level-up pause. topFoodIndex < 5
         // caps the stack at six.
-        if (other.gameObject.tag == "food" && ObjSpawn.lose == false && foodCount < 5)
+        if (other.gameObject.tag == "food" && ObjSpawn.lose == false && topFoodIndex < 5)
         {
             playerSource.clip = clips[0];
             playerSource.Play();
@@ -115,25 +115,25 @@ public class Player : MonoBehaviour
             partMat.mainTexture = puzirs[Random.Range(0, puzirs.Length)];
             Instantiate(part, other.transform.position, Quaternion.identity);
             winTextSpawn(other);
-            foodCount++;
+            topFoodIndex++;
             countFood++;
             // Parenting makes the piece move with the pad. upLevel later destroys every child from
             // index 2 on.
             other.transform.parent = this.transform;
-            if (foodCount == 0)
+            if (topFoodIndex == 0)
             {
                 // The first piece sits at the height of child 1.
                 foodPos = new Vector2(transform.position.x, transform.GetChild(1).position.y);
                 other.gameObject.GetComponent<foodSize>().pos = foodPos;
             }
-            else if (foodCount > 0)
+            else if (topFoodIndex > 0)
             {
-                // Relies on foodObjects.Count equalling foodCount here. Sizes act as half-heights:
-                // a previous y of 1.0 with sizes 0.3 and 0.4 gives 1.7.
-                foodPos = new Vector2(transform.position.x, foodObjects[foodCount - 1].transform.position.y + other.gameObject.GetComponent<foodSize>().size + foodObjects[foodCount - 1].GetComponent<foodSize>().size);
+                // Relies on foodObjects.Count equalling topFoodIndex here. Sizes act as
+                // half-heights: a previous y of 1.0 with sizes 0.3 and 0.4 gives 1.7.
+                foodPos = new Vector2(transform.position.x, foodObjects[topFoodIndex - 1].transform.position.y + other.gameObject.GetComponent<foodSize>().size + foodObjects[topFoodIndex - 1].GetComponent<foodSize>().size);
                 other.gameObject.GetComponent<foodSize>().pos = foodPos;
                 // Each new piece draws above the one it rests on.
-                other.gameObject.GetComponent<SpriteRenderer>().sortingOrder = foodObjects[foodCount - 1].GetComponent<SpriteRenderer>().sortingOrder + 1;
+                other.gameObject.GetComponent<SpriteRenderer>().sortingOrder = foodObjects[topFoodIndex - 1].GetComponent<SpriteRenderer>().sortingOrder + 1;
             }
             other.gameObject.GetComponent<objFallDown>().fallSpeed = 0;
             // Once its collider is gone, the stacked piece cannot trigger this handler again.
@@ -166,8 +166,8 @@ public class Player : MonoBehaviour
             {
                // Values 70–99 out of 0–99 give a 30% chance of an interstitial, shown only if one
                // is loaded.
-               int p = Random.Range(0,100);
-                if(p>=70){
+               int rnd = Random.Range(0,100);
+                if(rnd>=70){
                    if(Appodeal.isLoaded(Appodeal.INTERSTITIAL)){
                     Appodeal.show(Appodeal.INTERSTITIAL);
                    }
@@ -191,19 +191,19 @@ public class Player : MonoBehaviour
     }
     private void winTextSpawn(Collider2D other)
     {
-        Vector2 a;
+        Vector2 textPos;
         if (other.transform.position.x >= transform.position.x)
         {
             // The label goes 1.5 units toward the side the food landed on, with x kept within
             // ±3.7.
-            a = new Vector2(Mathf.Clamp(other.transform.position.x + 1.5f, -3.7f, 3.7f), other.transform.position.y + 0.9f);
+            textPos = new Vector2(Mathf.Clamp(other.transform.position.x + 1.5f, -3.7f, 3.7f), other.transform.position.y + 0.9f);
         }
         else
         {
-            a = new Vector2(Mathf.Clamp(other.transform.position.x - 1.5f, -3.7f, 3.7f), other.transform.position.y + 1f);
+            textPos = new Vector2(Mathf.Clamp(other.transform.position.x - 1.5f, -3.7f, 3.7f), other.transform.position.y + 1f);
         }
-        TextMesh xde = Instantiate(winText, a, Quaternion.identity);
-        xde.text = textsWin[Random.Range(0,textsWin.Length)];
+        TextMesh winTextClone = Instantiate(winText, textPos, Quaternion.identity);
+        winTextClone.text = textsWin[Random.Range(0,textsWin.Length)];
     }
     public void lose()
     {
@@ -264,7 +264,7 @@ public class Player : MonoBehaviour
             Destroy(noFoodObjs[i]);
         }
         // Reset in the same frame as the check in Update, so the level-up does not repeat.
-        foodCount = -1;
+        topFoodIndex = -1;
     }
     IEnumerator upLevel()
     {
@@ -299,8 +299,8 @@ public class Player : MonoBehaviour
         // shows.
         countFood = 0;
         newLocShow();
-        int g = Random.Range(0,100);
-        if(g >=70){
+        int rnd = Random.Range(0,100);
+        if(rnd >=70){
             if(Appodeal.isLoaded(Appodeal.INTERSTITIAL)){
                     Appodeal.show(Appodeal.INTERSTITIAL);
                 }
