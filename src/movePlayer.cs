@@ -15,7 +15,7 @@ public class movePlayer : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoi
 
     private int pointNum;
 
-    private Vector2 pos1, delta;
+    private Vector2 pressPos, releasePos;
 
     // Use this for initialization
     void Start ()
@@ -30,7 +30,7 @@ public class movePlayer : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoi
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        pos1 = Camera.main.ScreenToWorldPoint(eventData.position);
+        pressPos = Camera.main.ScreenToWorldPoint(eventData.position);
     }
 
     public void OnDrag(PointerEventData eventData)
@@ -40,13 +40,13 @@ public class movePlayer : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoi
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        delta = Camera.main.ScreenToWorldPoint(eventData.position);
+        releasePos = Camera.main.ScreenToWorldPoint(eventData.position);
         // Only release x against press x counts; a tap with no sideways change keeps the lane.
-        if(delta.x > pos1.x)
+        if(releasePos.x > pressPos.x)
         {
             pointNum = Mathf.Clamp(pointNum + 1, 0, 2);
         }
-        else if(delta.x < pos1.x)
+        else if(releasePos.x < pressPos.x)
         {
             pointNum = Mathf.Clamp(pointNum - 1, 0, 2);
         }
