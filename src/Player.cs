@@ -289,8 +289,7 @@ public class Player : MonoBehaviour
         // visits every stacked piece. Children 0 and 1 are kept.
         for (int i = 2; i < transform.childCount; i++)
         {
-            GameObject foodObj = transform.GetChild(i).gameObject;
-            Destroy(foodObj);
+            Destroy(transform.GetChild(i).gameObject);
         }
         ObjSpawn.lose = false;
         levelUpPan.SetActive(false);
@@ -340,7 +339,7 @@ public class Player : MonoBehaviour
             bgChange.bgNum = 1;
             PlayerPrefs.SetInt("bgNum", bgChange.bgNum);
             PlayerPrefs.SetInt("new1", 1);
-            newLocText.gameObject.SetActive(true);
+            newLocText.SetActive(true);
             StartCoroutine(closeNewLoctext());
             bgChange.BGsource.Stop();
             bgChange.BGsource.clip = bgChange.bgClips[PlayerPrefs.GetInt("bgNum")];
@@ -352,7 +351,7 @@ public class Player : MonoBehaviour
             bgChange.bgNum = 2;
             PlayerPrefs.SetInt("bgNum", bgChange.bgNum);
             PlayerPrefs.SetInt("new2", 1);
-            newLocText.gameObject.SetActive(true);
+            newLocText.SetActive(true);
             StartCoroutine(closeNewLoctext());
             bgChange.BGsource.Stop();
             bgChange.BGsource.clip = bgChange.bgClips[PlayerPrefs.GetInt("bgNum")];
@@ -364,7 +363,7 @@ public class Player : MonoBehaviour
             bgChange.bgNum = 3;
             PlayerPrefs.SetInt("bgNum", bgChange.bgNum);
             PlayerPrefs.SetInt("new3", 1);
-            newLocText.gameObject.SetActive(true);
+            newLocText.SetActive(true);
             StartCoroutine(closeNewLoctext());
             bgChange.BGsource.Stop();
             bgChange.BGsource.clip = bgChange.bgClips[PlayerPrefs.GetInt("bgNum")];
@@ -376,7 +375,7 @@ public class Player : MonoBehaviour
             bgChange.bgNum = 4;
             PlayerPrefs.SetInt("bgNum", bgChange.bgNum);
             PlayerPrefs.SetInt("new4", 1);
-            newLocText.gameObject.SetActive(true);
+            newLocText.SetActive(true);
             StartCoroutine(closeNewLoctext());
             bgChange.BGsource.Stop();
             bgChange.BGsource.clip = bgChange.bgClips[PlayerPrefs.GetInt("bgNum")];
@@ -387,13 +386,13 @@ public class Player : MonoBehaviour
    IEnumerator closeNewLoctext()
     {
         yield return new WaitForSeconds(5f*Time.timeScale);
-        newLocText.gameObject.SetActive(false);
+        newLocText.SetActive(false);
     }
 
     public IEnumerator fallCont(){
         yield return new WaitForSeconds(0.7f*Time.timeScale);
         noFoodRB.simulated = true;
-        noFoodRB.gameObject.GetComponent<Rigidbody2D>().mass = 0.7f;
+        noFoodRB.mass = 0.7f;
         // These are integer overloads with the max excluded: x is a whole number from -3 to 2, and
         // y from 3 to 7.
         noFoodRB.AddForce(new Vector2(Random.Range(-3, 3), Random.Range(3, 8)), ForceMode2D.Impulse);

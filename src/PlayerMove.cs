@@ -20,7 +20,7 @@ public class PlayerMove : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoi
         // drag moves about 1.1 units with the 1.1 factor.
         float height = Screen.height / 1280f;
         float xSense = 0.009375f / height;
-        float hw = (float)Screen.height / (float)Screen.width;
+        float hw = (float)Screen.height / Screen.width;
         sensevity = xSense * hw;
     }
 	

@@ -28,7 +28,7 @@ public class spawnObj : MonoBehaviour {
         spawnPoints = new Vector2[pointParent.childCount];
         for (int i = 0; i < pointParent.childCount; i++)
         {
-            spawnPoints[i] = pointParent.GetChild(i).transform.position;
+            spawnPoints[i] = pointParent.GetChild(i).position;
         }
         StartCoroutine(SpawnObj());
         StartCoroutine(noFoodSpawn());
