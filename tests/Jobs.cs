@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of ../shared/jobs.md, played through the start.</summary>
+/// <summary>One test for each thing the game offers a player, played through the start.</summary>
 public class Jobs : Play
 {
     static readonly string[] menuTexts = { "bestScore", "levelNow", "levelNext", "tapToPlay" };
