@@ -65,8 +65,10 @@ public class Rules : Play
         }
         else
         {
+            Do("swipe drag 200 0", "frames 1", "swipe drag -200 0");
             Frames(9.8f);
             Assert.True(noThanksScript.timerGO);
+            Assert.Null(Find("lose"));
             Assert.Equal("loaderOn", Find("loader8").GetComponent<Image>().sprite.name);
             Frames(0.3f);
         }

@@ -38,10 +38,13 @@ namespace UnityEngine
             Destroy(obj, 0);
         }
 
-        /// <summary>Takes effect at the end of the frame once t scaled seconds have passed.</summary>
+        /// <summary>Takes effect at the end of the frame once t scaled seconds have passed; null is ignored.</summary>
         public static void Destroy(Object obj, float t)
         {
-            Engine.destroying.Add((obj, Time.time + t));
+            if (obj != null)
+            {
+                Engine.destroying.Add((obj, Time.time + t));
+            }
         }
     }
 
@@ -394,13 +397,17 @@ namespace UnityEngine
             method?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
-        /// <summary>OnTriggerEnter2D on both objects when two boxes first overlap and one has a simulated Rigidbody2D.</summary>
+        /// <summary>
+        /// OnTriggerEnter2D on both objects when two boxes first overlap and one has a simulated Rigidbody2D.
+        /// A collider on an unsimulated Rigidbody2D takes no part.
+        /// </summary>
         static void Triggers()
         {
             List<Collider2D> colliders = new List<Collider2D>();
             foreach (GameObject live in objects)
             {
-                if (live.activeInHierarchy)
+                Rigidbody2D body = live.GetComponent<Rigidbody2D>();
+                if (live.activeInHierarchy && (body == null || body.simulated))
                 {
                     colliders.AddRange(live.components.FindAll(c => c is Collider2D).ConvertAll(c => (Collider2D)c));
                 }
