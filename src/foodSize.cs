@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// On every food prefab. size is the piece's half-height. Once caught, the piece moves to pos,
-/// where Player stacks it, and then rides on the pad.
+/// where Player stacks it, and then rides on the pad. Its x follows the pad, so a pad moved
+/// during the move still gets the piece at its centre.
 /// </summary>
 public class foodSize : MonoBehaviour
 {
@@ -15,9 +16,10 @@ public class foodSize : MonoBehaviour
     {
         if (moveTowards)
         {
-            Vector2 next = Vector2.MoveTowards(transform.position, pos, 20f * Time.deltaTime);
+            Vector2 target = new Vector2(transform.parent.position.x, pos.y);
+            Vector2 next = Vector2.MoveTowards(transform.position, target, 20f * Time.deltaTime);
             transform.position = next;
-            if (next.x == pos.x && next.y == pos.y)
+            if (next.x == target.x && next.y == target.y)
             {
                 moveTowards = false;
             }

@@ -118,6 +118,7 @@ public class Jobs : Play
     {
         StartRun();
         Catch(2);
+        Do("swipe drag 100 0");
         Frames(0.5f);
         Assert.Equal("2", TextOf("runScore"));
         Transform first = Pad.GetChild(2), second = Pad.GetChild(3);
